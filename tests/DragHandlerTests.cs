@@ -7,7 +7,7 @@ namespace ThermoFisher.Xcalibur.Controls.Tests
 {
     public class DragHandlerTests
     {
-        private class Browser : IBrowser
+        private class PopupBrowser : IBrowser
         {
             public bool IsPopup { get; set; }
         }
@@ -29,7 +29,7 @@ namespace ThermoFisher.Xcalibur.Controls.Tests
 
         private void RegionsChanged(IList<DraggableRegion> regions, bool isPopup = false)
         {
-            ((IDragHandler)_handler).OnDraggableRegionsChanged(null, new Browser { IsPopup = isPopup }, null, regions);
+            ((IDragHandler)_handler).OnDraggableRegionsChanged(null, new PopupBrowser { IsPopup = isPopup }, null, regions);
         }
 
         [Fact]

@@ -19,7 +19,7 @@ namespace ThermoFisher.Xcalibur.Controls
             // Popup browsers never raise RegionsChanged.
             if (!browser.IsPopup)
             {
-                // Stays null when the list is null or empty, so listeners receive null for no
+                // Stays null until the first draggable area, so listeners receive null for no
                 // draggable area.
                 System.Drawing.Region region = null;
                 if (regions != null && regions.Count > 0)
@@ -29,7 +29,7 @@ namespace ThermoFisher.Xcalibur.Controls
                         var rect = new System.Drawing.Rectangle(dragRegion.X, dragRegion.Y, dragRegion.Width, dragRegion.Height);
                         if (region == null)
                         {
-                            region = new System.Drawing.Region(rect);
+                            region = dragRegion.Draggable ? new System.Drawing.Region(rect) : null;
                         }
                         else
                         {

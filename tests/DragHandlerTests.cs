@@ -45,6 +45,16 @@ namespace ThermoFisher.Xcalibur.Controls.Tests
         }
 
         [Fact]
+        public void LeadingNonDraggableAreaIsNotDraggable()
+        {
+            RegionsChanged(new[] { new DraggableRegion(0, 0, 50, 20, false), new DraggableRegion(40, 0, 60, 20, true) });
+
+            var region = Assert.Single(_raised);
+            Assert.False(region.IsVisible(10, 10));
+            Assert.True(region.IsVisible(45, 10));
+        }
+
+        [Fact]
         public void NoDraggableAreaGivesNull()
         {
             RegionsChanged(null);
